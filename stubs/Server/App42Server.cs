@@ -1,0 +1,8 @@
+// Placeholder, replaced by its own part of the stand-in server.
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
+
+public static class App42Server
+{
+	public static Task Handle(HttpContext ctx) { ctx.Response.StatusCode = 501; return Task.CompletedTask; }
+}

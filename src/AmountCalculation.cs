@@ -108,8 +108,6 @@ public class AmountCalculation : MonoBehaviour
 	
 	public void BtnMinus_1()
 	{
-		if((blindAmount*2)>=maxBet || blindAmount>=(maxBet/2))
-			return;
 		challAmount/=2;
 		blindAmount/=2;
 		UpdateLable();
@@ -119,8 +117,6 @@ public class AmountCalculation : MonoBehaviour
 	
 	public void BtnMinus_2()
 	{
-		if((blindAmount*2)>=maxBet || blindAmount>=(maxBet/2))
-			return;
 		challAmount/=2;
 		blindAmount/=2;
 		UpdateLable();
@@ -130,8 +126,6 @@ public class AmountCalculation : MonoBehaviour
 	
 	public void BtnMinus_3()
 	{
-		if((blindAmount*2)>=maxBet || blindAmount>=(maxBet/2))
-			return;
 		challAmount/=2;
 		blindAmount/=2;
 		UpdateLable();
@@ -141,8 +135,6 @@ public class AmountCalculation : MonoBehaviour
 	
 	public void BtnMinus_4()
 	{
-		if((blindAmount*2)>=maxBet || blindAmount>=(maxBet/2))
-			return;
 		challAmount/=2;
 		blindAmount/=2;
 		UpdateLable();
@@ -152,8 +144,6 @@ public class AmountCalculation : MonoBehaviour
 	
 	public void BtnMinus_5()
 	{
-		if((blindAmount*2)>=maxBet || blindAmount>=(maxBet/2))
-			return;
 		challAmount/=2;
 		blindAmount/=2;
 		UpdateLable();

@@ -753,9 +753,9 @@ public class MultiPlayerController : MonoBehaviour {
 			GUIManager.Instance.ResetTipsLblPos(lblTipsAmountPos[1],lblTipsAmountPos[2],lblTipsAmountPos[3],lblTipsAmountPos[4],lblTipsAmountPos[0]);
 			break;
 		}
-		// The object names searched for here are seat index followed by "btnJoin".
+		// Every seat whose Join button still shows is empty: it now offers Invite instead.
 		for(int i=0;i<5;i++){
-			if(GameObject.Find(""+i+"btnJoin") != null){
+			if(GameObject.Find("Tables/"+i+"/btnJoin") != null){
 				btnJoinT[i].gameObject.SetActive(false);
 				btnInviteT[i].gameObject.SetActive(true);
 			}
@@ -913,8 +913,7 @@ public class MultiPlayerController : MonoBehaviour {
 		for(int l=0;l<inGameUserList.Count;l++){
 			int tableNumber = int.Parse(GameObject.Find(inGameUserList[l]).transform.parent.name);
 			lblUserNameT[tableNumber].text = inGameUserList[l].Substring(0,inGameUserList[l].IndexOf("@"));
-			// This clears labels by list position, not by the seat just found.
-			lblAmountT[l].text = string.Empty;
+			lblAmountT[tableNumber].text = string.Empty;
 		}
 		// The next round starts from the last reference seat.
 		StartPosForNewRound(wonPlayerNo);
@@ -1108,7 +1107,7 @@ public class MultiPlayerController : MonoBehaviour {
 		Debug.Log("isPlayerInTable\t"+Main.Instance.isPlayerInTable.Count);
 		for(int p=1;p<5;p++){
 			if(!orderToSendMove[p].Equals(string.Empty)){
-				if(myTableNo == 1){
+				if(myTableNo == p){
 					wonPlayerNo = myTableNo;
 					appwarp.Instance.isCountStarted = false;
 					appwarp.Instance.StartCountDownForLeftUser();

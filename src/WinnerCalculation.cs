@@ -98,7 +98,10 @@ public class WinnerCalculation : MonoBehaviour
             ||
             (int.Parse(playerAcceptedSideShow[0].Substring(1, 2)) == 14 && int.Parse(playerAcceptedSideShow[1].Substring(1, 2)) == 2 && int.Parse(playerAcceptedSideShow[2].Substring(1, 2)) == 3 ||
             int.Parse(playerAcceptedSideShow[1].Substring(1, 2)) == 14 && int.Parse(playerAcceptedSideShow[2].Substring(1, 2)) == 2 && int.Parse(playerAcceptedSideShow[0].Substring(1, 2)) == 3 ||
-            int.Parse(playerAcceptedSideShow[2].Substring(1, 2)) == 14 && int.Parse(playerAcceptedSideShow[0].Substring(1, 2)) == 2 && int.Parse(playerAcceptedSideShow[1].Substring(1, 2)) == 3)
+            int.Parse(playerAcceptedSideShow[2].Substring(1, 2)) == 14 && int.Parse(playerAcceptedSideShow[0].Substring(1, 2)) == 2 && int.Parse(playerAcceptedSideShow[1].Substring(1, 2)) == 3 ||
+            int.Parse(playerAcceptedSideShow[0].Substring(1, 2)) == 14 && int.Parse(playerAcceptedSideShow[2].Substring(1, 2)) == 2 && int.Parse(playerAcceptedSideShow[1].Substring(1, 2)) == 3 ||
+            int.Parse(playerAcceptedSideShow[1].Substring(1, 2)) == 14 && int.Parse(playerAcceptedSideShow[0].Substring(1, 2)) == 2 && int.Parse(playerAcceptedSideShow[2].Substring(1, 2)) == 3 ||
+            int.Parse(playerAcceptedSideShow[2].Substring(1, 2)) == 14 && int.Parse(playerAcceptedSideShow[1].Substring(1, 2)) == 2 && int.Parse(playerAcceptedSideShow[0].Substring(1, 2)) == 3)
             )//sequence such as AKQ or A23
         {
             // Only the first character, the suit, is compared; all three must match for the better
@@ -346,7 +349,10 @@ public class WinnerCalculation : MonoBehaviour
 		    ||
 		    (int.Parse(playerRequestedSideShow[0].Substring(1, 2)) == 14 && int.Parse(playerRequestedSideShow[1].Substring(1, 2)) == 2 && int.Parse(playerRequestedSideShow[2].Substring(1, 2)) == 3 ||
 		 int.Parse(playerRequestedSideShow[1].Substring(1, 2)) == 14 && int.Parse(playerRequestedSideShow[2].Substring(1, 2)) == 2 && int.Parse(playerRequestedSideShow[0].Substring(1, 2)) == 3 ||
-		 int.Parse(playerRequestedSideShow[2].Substring(1, 2)) == 14 && int.Parse(playerRequestedSideShow[0].Substring(1, 2)) == 2 && int.Parse(playerRequestedSideShow[1].Substring(1, 2)) == 3)
+		 int.Parse(playerRequestedSideShow[2].Substring(1, 2)) == 14 && int.Parse(playerRequestedSideShow[0].Substring(1, 2)) == 2 && int.Parse(playerRequestedSideShow[1].Substring(1, 2)) == 3 ||
+		 int.Parse(playerRequestedSideShow[0].Substring(1, 2)) == 14 && int.Parse(playerRequestedSideShow[2].Substring(1, 2)) == 2 && int.Parse(playerRequestedSideShow[1].Substring(1, 2)) == 3 ||
+		 int.Parse(playerRequestedSideShow[1].Substring(1, 2)) == 14 && int.Parse(playerRequestedSideShow[0].Substring(1, 2)) == 2 && int.Parse(playerRequestedSideShow[2].Substring(1, 2)) == 3 ||
+		 int.Parse(playerRequestedSideShow[2].Substring(1, 2)) == 14 && int.Parse(playerRequestedSideShow[1].Substring(1, 2)) == 2 && int.Parse(playerRequestedSideShow[0].Substring(1, 2)) == 3)
 		    )//sequence such as AKQ or A23
 		{
 			if (playerRequestedSideShow[0].Substring(0, 1).Equals(playerRequestedSideShow[1].Substring(0, 1)) && playerRequestedSideShow[1].Substring(0, 1).Equals(playerRequestedSideShow[2].Substring(0, 1)))
@@ -517,9 +523,9 @@ public class WinnerCalculation : MonoBehaviour
 		tempRequested.Sort ();
 		tempRequested.Reverse ();
 
-		// When either hand is only a pair or nothing, a flush beats it; when both are flushes, the
-		// highest cards decide.
-		if(playerRequestedSideShowCount == 0 || playerAcceptedSideShowCount == 0 || playerRequestedSideShowCount >= 38 || playerAcceptedSideShowCount >= 38)
+		// When both hands are only a pair or nothing, a flush beats the other; when both are flushes,
+		// the highest cards decide.
+		if((playerRequestedSideShowCount == 0 || playerRequestedSideShowCount >= 38) && (playerAcceptedSideShowCount == 0 || playerAcceptedSideShowCount >= 38))
 		{
 			if(colorAccepted[0].Equals(colorAccepted[1]) 
 			   && colorAccepted[0].Equals(colorAccepted[2])

@@ -7,6 +7,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json.Linq;
@@ -58,15 +59,12 @@ public static class Device
 		Assert.True(Until(() => Label("lblPlayerChipes") != null && Label("lblPlayerChipes").StartsWith("$ ") && appwarp.Instance.username.Length > 0 && !MultiPlayerController.Instance.popUpLoading.activeSelf));
 	}
 
-	public static string Repo
+	// The repository folder (this file's parent's parent, as compiled).
+	public static string Repo = Path.GetDirectoryName(Path.GetDirectoryName(Source()));
+
+	static string Source([CallerFilePath] string file = "")
 	{
-		get
-		{
-			string dir = AppContext.BaseDirectory;
-			while(!File.Exists(Path.Combine(dir, "Game.sln")))
-				dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-			return dir;
-		}
+		return file;
 	}
 
 	// Runs frames of 50 ms for that much engine time, letting real requests finish in between.

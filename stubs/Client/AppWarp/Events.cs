@@ -31,11 +31,12 @@ namespace com.shephertz.app42.gaming.multiplayer.client.events
 	{
 	}
 
-	public class ConnectEvent
+	// What every answer carries: its result code (WarpResponseResultCode.SUCCESS is 0).
+	public class WarpEvent
 	{
 		readonly byte result;
 
-		public ConnectEvent(byte result)
+		public WarpEvent(byte result)
 		{
 			this.result = result;
 		}
@@ -46,35 +47,40 @@ namespace com.shephertz.app42.gaming.multiplayer.client.events
 		}
 	}
 
-	public class LobbyEvent
+	public class ConnectEvent : WarpEvent
 	{
-		readonly byte result;
+		public ConnectEvent(byte result) : base(result) {}
+	}
 
-		public LobbyEvent(byte result)
-		{
-			this.result = result;
-		}
+	public class LobbyEvent : WarpEvent
+	{
+		public LobbyEvent(byte result) : base(result) {}
+	}
 
-		public byte getResult()
+	// Named by the game's listener; WarpClient never produces it (the game asks for no user list).
+	public class AllUsersEvent : WarpEvent
+	{
+		public AllUsersEvent(byte result) : base(result) {}
+	}
+
+	// Named by the game's listener; WarpClient never produces it (the game asks for no room list).
+	public class AllRoomsEvent : WarpEvent
+	{
+		public AllRoomsEvent(byte result) : base(result) {}
+
+		public string[] getRoomIds()
 		{
-			return result;
+			return new string[0];
 		}
 	}
 
-	public class RoomEvent
+	public class RoomEvent : WarpEvent
 	{
-		readonly byte result;
 		readonly RoomData data;
 
-		public RoomEvent(byte result, RoomData data)
+		public RoomEvent(byte result, RoomData data) : base(result)
 		{
-			this.result = result;
 			this.data = data;
-		}
-
-		public byte getResult()
-		{
-			return result;
 		}
 
 		public RoomData getData()
@@ -83,30 +89,16 @@ namespace com.shephertz.app42.gaming.multiplayer.client.events
 		}
 	}
 
-	public class LiveRoomInfoEvent
+	public class LiveRoomInfoEvent : RoomEvent
 	{
-		readonly byte result;
-		readonly RoomData data;
 		readonly string[] joinedUsers;
 		readonly Dictionary<string, object> properties;
 
 		// joinedUsers is null when nobody has joined.
-		public LiveRoomInfoEvent(byte result, RoomData data, string[] joinedUsers, Dictionary<string, object> properties)
+		public LiveRoomInfoEvent(byte result, RoomData data, string[] joinedUsers, Dictionary<string, object> properties) : base(result, data)
 		{
-			this.result = result;
-			this.data = data;
 			this.joinedUsers = joinedUsers;
 			this.properties = properties;
-		}
-
-		public byte getResult()
-		{
-			return result;
-		}
-
-		public RoomData getData()
-		{
-			return data;
 		}
 
 		public string[] getJoinedUsers()
@@ -120,22 +112,15 @@ namespace com.shephertz.app42.gaming.multiplayer.client.events
 		}
 	}
 
-	public class LiveUserInfoEvent
+	public class LiveUserInfoEvent : WarpEvent
 	{
-		readonly byte result;
 		readonly string name;
 		readonly string customData;
 
-		public LiveUserInfoEvent(byte result, string name, string customData)
+		public LiveUserInfoEvent(byte result, string name, string customData) : base(result)
 		{
-			this.result = result;
 			this.name = name;
 			this.customData = customData;
-		}
-
-		public byte getResult()
-		{
-			return result;
 		}
 
 		public string getName()
@@ -149,64 +134,18 @@ namespace com.shephertz.app42.gaming.multiplayer.client.events
 		}
 	}
 
-	public class MatchedRoomsEvent
+	public class MatchedRoomsEvent : WarpEvent
 	{
-		readonly byte result;
 		readonly RoomData[] roomsData;
 
-		public MatchedRoomsEvent(byte result, RoomData[] roomsData)
+		public MatchedRoomsEvent(byte result, RoomData[] roomsData) : base(result)
 		{
-			this.result = result;
 			this.roomsData = roomsData;
-		}
-
-		public byte getResult()
-		{
-			return result;
 		}
 
 		public RoomData[] getRoomsData()
 		{
 			return roomsData;
-		}
-	}
-
-	// Named by the game's listener; WarpClient never produces it (the game asks for no room list).
-	public class AllRoomsEvent
-	{
-		readonly byte result;
-		readonly string[] roomIds;
-
-		public AllRoomsEvent(byte result, string[] roomIds)
-		{
-			this.result = result;
-			this.roomIds = roomIds;
-		}
-
-		public byte getResult()
-		{
-			return result;
-		}
-
-		public string[] getRoomIds()
-		{
-			return roomIds;
-		}
-	}
-
-	// Named by the game's listener; WarpClient never produces it (the game asks for no user list).
-	public class AllUsersEvent
-	{
-		readonly byte result;
-
-		public AllUsersEvent(byte result)
-		{
-			this.result = result;
-		}
-
-		public byte getResult()
-		{
-			return result;
 		}
 	}
 

@@ -10,6 +10,7 @@ using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
+using Microsoft.AspNetCore.Builder;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,10 +19,11 @@ using Xunit;
 
 public static class Device
 {
-	static readonly object started = StartServer();
 	public static string Proxy;
+	// The in-process stand-in server; a test may stop it and start another on the same port.
+	public static WebApplication Server = StartServer();
 
-	static object StartServer()
+	static WebApplication StartServer()
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
@@ -36,7 +38,7 @@ public static class Device
 	// the scene loaded and woken.
 	public static void Start(string account = "alice", Dictionary<string, int> prefs = null)
 	{
-		GC.KeepAlive(started);
+		GC.KeepAlive(Server);
 		AppWarpServer.Reset();
 		App42Server.Reset();
 		ChipServer.Reset();

@@ -6,9 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Reflection;
 using System.Text;
-using Microsoft.AspNetCore.Builder;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -16,7 +14,6 @@ using Xunit;
 static class Lobby
 {
 	static readonly HttpClient http = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(Device.Proxy), UseProxy = true });
-	static WebApplication server;
 
 	// A GET, or a POST of the body (App42's protocol: stubs/Server/App42Server.cs).
 	public static JObject Ask(string url, JObject body = null)
@@ -91,12 +88,9 @@ static class Lobby
 	public static void Network(bool up)
 	{
 		if(up)
-		{
-			server = StandInServer.Start(new Uri(Device.Proxy).Port);
-			return;
-		}
-		server ??= (WebApplication)typeof(Device).GetField("started", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		server.StopAsync().Wait();
+			Device.Server = StandInServer.Start(new Uri(Device.Proxy).Port);
+		else
+			Device.Server.StopAsync().Wait();
 	}
 }
 

@@ -107,6 +107,7 @@ public static class Scene
 		GameObject inGameLbls = Obj("InGameLbls", gamePlayScreen);
 		List<UILabel> lblTips = new List<UILabel> { Label("lblTipsTitle", tipsScreen, "Dealer tips"), Label("lblTipsTotal", mainBG, "$0"), Label("lblTipsAmount", tipsScreen, "$10") };
 		List<UILabel> amountToMove = new List<UILabel>(), tipsToMove = new List<UILabel>();
+		List<UIButton> invites = new List<UIButton>(), pluses = new List<UIButton>(), minuses = new List<UIButton>();
 		Vector3[] seats = { new Vector3(0, -200, 0), new Vector3(300, -50, 0), new Vector3(250, 150, 0), new Vector3(-250, 150, 0), new Vector3(-300, -50, 0) };
 		for(int i = 1; i <= 5; i++)
 		{
@@ -114,7 +115,7 @@ public static class Scene
 			Add<UISprite>("TableBG" + i, mainBG);
 			GameObject seat = Obj("" + (i - 1), tables);
 			seat.transform.localPosition = seats[i - 1];
-			Button("btnInvite", seat);
+			invites.Add(Button("btnInvite", seat).GetComponent<UIButton>());
 			Button("btnJoin", seat);
 			Add<UITexture>("ProfilePic", seat);
 			Label("lblAmount", seat);
@@ -130,8 +131,8 @@ public static class Scene
 			foreach(string screen in new[] { "BlindScrren", "ChaalScrren" })
 			{
 				GameObject g = Obj(screen + i, gamePlayScreen);
-				Add<BoxCollider>("btnPlus", g);
-				Add<BoxCollider>("btnMinus", g);
+				pluses.Add(Button("btnPlus", g).GetComponent<UIButton>());
+				minuses.Add(Button("btnMinus", g).GetComponent<UIButton>());
 			}
 			Obj("SlideShowScreen" + i, gamePlayScreen);
 			Add<UISprite>("spriteWonPlayer" + i, gamePlayScreen);
@@ -231,9 +232,18 @@ public static class Scene
 		testing.RequestedCaed = new List<string> { "s13", "s12", "s11" };
 
 		// Tween callbacks: a bet lands in the pot, the pot reaches the winner, a tip reaches the dealer.
+		// Seat buttons: Invite opens the friend list; both bet screens' plus and minus raise and lower.
 		EventDelegate.Callback[] toPot = { main.DesableAlpha_1, main.DesableAlpha_2, main.DesableAlpha_3, main.DesableAlpha_4, main.DesableAlpha_5 };
+		EventDelegate.Callback[] plus = { amount.BtnPlus_1, amount.BtnPlus_2, amount.BtnPlus_3, amount.BtnPlus_4, amount.BtnPlus_5 };
+		EventDelegate.Callback[] minus = { amount.BtnMinus_1, amount.BtnMinus_2, amount.BtnMinus_3, amount.BtnMinus_4, amount.BtnMinus_5 };
 		for(int i = 0; i < 5; i++)
 		{
+			EventDelegate.Add(invites[i].onClick, mpc.FillFBFriendsGrids);
+			for(int j = 2 * i; j < 2 * i + 2; j++)
+			{
+				EventDelegate.Add(pluses[j].onClick, plus[i]);
+				EventDelegate.Add(minuses[j].onClick, minus[i]);
+			}
 			EventDelegate.Add(amountToMove[i].GetComponent<TweenPosition>().onFinished, toPot[i]);
 			TweenPosition tipMove = Add<TweenPosition>(tipsToMove[i].gameObject);
 			tipMove.enabled = false;

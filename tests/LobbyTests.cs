@@ -304,7 +304,7 @@ public class InvitationTests : LobbyTest
 		Device.SignIn();
 		Commands.Run("call MultiPlayerController.BtnPlayNow");
 		Assert.True(Device.Until(() => Device.Label("Tables/0/lblUserName1") == "Alice" && appwarp.Instance.roomIdForInvite != null));
-		Commands.Run("call MultiPlayerController.FillFBFriendsGrids");
+		Commands.Run("click Tables/1/btnInvite");
 		Assert.Equal(new[] { "Bob Stone", "Caroline Fairweather" }, Lobby.Rows(MultiPlayerController.Instance.gridInviteFb).Select(r => Lobby.Texts(r, "UserName")));
 		Commands.Run("toggle InviteRow(Clone)/0 true");
 		Commands.Run("toggle InviteRow(Clone)/1 true");

@@ -41,9 +41,15 @@ public class TableTests
 	{
 		Peer bob = Round(1, AcesForMe)[0];
 		Assert.True(Ring(1) && Device.Active("BlindScrren2"));
-		Commands.Run("call AmountCalculation.BtnPlus_2");
-		Commands.Run("call AmountCalculation.BtnPlus_2");
-		Commands.Run("call AmountCalculation.BtnMinus_2");
+		// At the start of a turn only plus takes a touch; each then switches itself off and the other on.
+		Commands.Run("click BlindScrren2/btnMinus");
+		Assert.Equal("10", Device.Label("lblAmountToMove2"));
+		Commands.Run("click BlindScrren2/btnPlus");
+		Commands.Run("click BlindScrren2/btnPlus");
+		Assert.Equal("20", Device.Label("lblAmountToMove2"));
+		Commands.Run("click BlindScrren2/btnMinus");
+		Assert.Equal("10", Device.Label("lblAmountToMove2"));
+		Commands.Run("click BlindScrren2/btnPlus");
 		Assert.Equal("20", Device.Label("lblAmountToMove2"));
 		Commands.Run("call Main.BtnBlind_2");
 		Assert.True(Heard(bob, "AmountToUpdate", "20"));

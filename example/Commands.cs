@@ -26,7 +26,7 @@ public static class Commands
 	public static void Run(string line)
 	{
 		string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-		if(words.Length == 0 || words[0].StartsWith("#"))
+		if(words.Length == 0)
 			return;
 		string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
 		string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -98,18 +98,12 @@ public static class Commands
 		Console.WriteLine("= " + Text(result));
 	}
 
-	// The inspector: sets a field (or property) of the scene's component, or a static one.
+	// The inspector: sets a field of the scene's component, or a static one.
 	static void Set(string typeAndField, string value)
 	{
 		Type type = TypeOf(typeAndField, out string name);
-		MemberInfo member = Member(type, name);
-		if(member is FieldInfo field)
-			field.SetValue(Target(field.IsStatic, type), Convert(value, field.FieldType));
-		else
-		{
-			PropertyInfo property = (PropertyInfo)member;
-			property.SetValue(Target(property.GetMethod.IsStatic, type), Convert(value, property.PropertyType));
-		}
+		FieldInfo field = (FieldInfo)Member(type, name);
+		field.SetValue(Target(field.IsStatic, type), Convert(value, field.FieldType));
 	}
 
 	// A touch: NGUI sends OnClick to the touched object (its UIEventListener and UIButton answer);
@@ -209,8 +203,6 @@ public static class Commands
 	{
 		if(type == typeof(string))
 			return value;
-		if(type.IsEnum)
-			return Enum.Parse(type, value, true);
 		if(type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 		{
 			IList list = (IList)Activator.CreateInstance(type);

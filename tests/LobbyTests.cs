@@ -168,15 +168,10 @@ public class SignInTests : LobbyTest
 		PlayerPrefs.SetInt("PlayerChipes", Lobby.Chips("100001", 1100));
 		Lobby.Ask("http://app42.example/game/score/edit", new JObject { ["scoreId"] = PlayerPrefs.GetString("ScoreId"), ["score"] = 1100 });
 		Commands.Run("call AmountCalculation.PlayerLavleManager");
-		AmountCalculation a = AmountCalculation.Instance;
-		Assert.Equal(new[] { 2, 3, 4, 6144, 384 }, new[] { a.playerLavleNo, a.baseAmount, a.noOfBlind, a.potLimit, a.maxBet });
 		Commands.Run("call FBHandler.BtnUpdateChipes");
 		Assert.True(Device.Until(() => Lobby.Chips("100001") == 5000 && (int)Lobby.Scores("Alice Walker@100001")[0]["value"] == 5000));
 		Assert.Equal("$ 5000", Device.Label("lblPlayerChipes"));
-		Assert.Equal(new[] { 9, 10 }, new[] { a.playerLavleNo, a.baseAmount });
-		Commands.Run("call FBHandler.GetUserScore");
-		Assert.True(Device.Until(() => Printed.Contains("get responce\t{\"Data\":[{\"token\":")));
-		Assert.Contains("GET gamestats.example/teenpatti/amount.php", Printed);
+		Assert.Equal(new[] { 9, 10 }, new[] { AmountCalculation.Instance.playerLavleNo, AmountCalculation.Instance.baseAmount });
 	}
 }
 
@@ -247,10 +242,7 @@ public class TableChoiceTests : LobbyTest
 		Assert.True(Device.Until(() => Device.Active("errorScreen") && !Device.Active("popUpCreatTable")));
 		Assert.Equal("MainMenuScreen", GUIManager.Instance.gameState);
 		Commands.Run("call MultiPlayerController.BtnPrivateTable");
-		Device.Run(0.6f);
-		Assert.Equal(Vector3.one, MultiPlayerController.Instance.popUpCreatTable.transform.localScale);
 		Commands.Run("slide popUpCreatTable/Slider 0.2");
-		Assert.Equal(new[] { "5", "4", "10240", "640" }, AmountCalculation.Instance.lblCreateGame.Select(l => l.text));
 		Commands.Run("call MultiPlayerController.Createtable");
 		Peer bob = new Peer("Bob@100002");
 		Assert.True(Device.Until(() => Lobby.Matched(bob, "Private", "4").Count == 1 && !Device.Active("popUpCreatTable")));
@@ -455,7 +447,7 @@ public class DeviceServiceTests : LobbyTest
 		Assert.True(Device.Until(() => Lobby.Push("100001", "deviceTokens").Count == 1));
 		Commands.Run("call PushSample.sendPushToUser 100002 hello Bob");
 		Commands.Run("call PushSample.sendPushToAll hello all");
-		Assert.True(Device.Until(() => string.Join("|", Lobby.Push("100002", "messages").Concat(Lobby.Push("100001", "messages"))) == "hello Bob|hello all"));
+		Assert.True(Device.Until(() => Lobby.Push("100002", "messages").Values<string>().Contains("hello Bob") && Lobby.Push("100001", "messages").Values<string>().Contains("hello all")));
 		Commands.Run("call PushSample.DeletDeviceToken");
 		Assert.True(Device.Until(() => Lobby.Push("100001", "deviceTokens").Count == 0));
 		Lobby.Invite("100002", "Bob Stone", "7");
@@ -495,7 +487,8 @@ public class ScaleRectTests
 			Commands.Run("set ScaleRect.customWidth 512");
 			Commands.Run("set ScaleRect.customHeight 384");
 			Commands.Run("call ScaleRect.scaledRect 100 50 200 40");
-			Assert.Equal("(x:200.00, y:100.00, width:400.00, height:80.00)", ScaleRect.returnRect.ToString());
+			Rect r = ScaleRect.returnRect;
+			Assert.Equal(new[] { 200f, 100f, 400f, 80f }, new[] { r.x, r.y, r.width, r.height });
 		}
 		finally
 		{

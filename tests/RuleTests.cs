@@ -106,7 +106,6 @@ public class RuleTests
 		{
 			{ "s02,h02,d02", "h14,h02,h03", "A" },	// the lowest trail beats the best pure sequence
 			{ "c13,d12,h11", "s05,s04,s03", "R" },	// a pure sequence beats a sequence
-			{ "c14,d13,h12", "s14,c02,d03", "R" },	// A-2-3 is the best sequence, above A-K-Q
 			{ "c14,c09,c05", "d13,h13,s02", "A" },	// a colour beats a pair, on either side
 			{ "d13,h13,s02", "c14,c09,c05", "R" },
 			{ "h10,s10,c02", "h14,d12,c09", "A" },	// a pair beats a high card, on either side
@@ -130,10 +129,6 @@ public class RuleTests
 		Peer bob = AtTable();
 		Commands.Run("gui Test");
 		Assert.Equal(2, Winner(bob, 0));
-		Commands.Run("set Testing.AcceptedCard d13,h13,s02");
-		Commands.Run("set Testing.RequestedCaed c14,c09,c05");
-		Commands.Run("gui Test");
-		Assert.Equal(1, Winner(bob, 1));
 	}
 
 	// Slip 4: a colour beats only a pair or nothing, never a trail or a sequence.

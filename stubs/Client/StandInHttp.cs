@@ -1,5 +1,4 @@
-// Shared by the client stand-ins: one HttpClient. The standard http_proxy variable, which .NET obeys,
-// points it (and so WWW, AppWarp and App42) at the stand-in server; the game's URLs stay as they are.
+// Stand-in plumbing: the one HttpClient of WWW, AppWarp and App42, sent to the stand-in server by http_proxy.
 using System.Net.Http;
 
 static class StandInHttp

@@ -91,11 +91,6 @@ public static class App42Server
 			status = e.status;
 			answer = new JObject { ["error"] = new JObject { ["httpErrorCode"] = e.status, ["details"] = e.Message } };
 		}
-		catch(Exception e) when(e is Newtonsoft.Json.JsonException || e is InvalidCastException || e is ArgumentException)
-		{
-			status = 400;
-			answer = new JObject { ["error"] = new JObject { ["httpErrorCode"] = 400, ["details"] = "Bad request: " + e.Message } };
-		}
 		ctx.Response.StatusCode = status;
 		ctx.Response.ContentType = "application/json";
 		await ctx.Response.WriteAsync(answer.ToString(Newtonsoft.Json.Formatting.None));
@@ -107,13 +102,13 @@ public static class App42Server
 		{
 		case "POST /game/score/save":
 			{
-				ScoreEntry s = new ScoreEntry { id = NewId(), game = Text(body, "game"), user = Text(body, "user"), value = (double)body["score"], createdOn = DateTime.UtcNow };
+				ScoreEntry s = new ScoreEntry { id = NewId(), game = (string)body["game"], user = (string)body["user"], value = (double)body["score"], createdOn = DateTime.UtcNow };
 				scores.Add(s);
 				return GameAnswer(s.game, new[] { s });
 			}
 		case "POST /game/score/byUser":
 			{
-				string game = Text(body, "game"), user = Text(body, "user");
+				string game = (string)body["game"], user = (string)body["user"];
 				List<ScoreEntry> found = scores.Where(s => s.game == game && s.user == user).ToList();
 				if(found.Count == 0)
 					throw new ErrorAnswer(404, "No scores found for user " + user + " in game " + game);
@@ -121,8 +116,8 @@ public static class App42Server
 			}
 		case "POST /game/score/topRankingsByGroup":
 			{
-				string game = Text(body, "game");
-				HashSet<string> users = new HashSet<string>((body["users"] as JArray ?? throw new ErrorAnswer(400, "Missing 'users'")).Values<string>());
+				string game = (string)body["game"];
+				HashSet<string> users = new HashSet<string>(((JArray)body["users"]).Values<string>());
 				IEnumerable<ScoreEntry> top = scores.Where(s => s.game == game && users.Contains(s.user))
 					.GroupBy(s => s.user)
 					.Select(g => g.OrderByDescending(s => s.value).ThenBy(s => s.createdOn).First())
@@ -131,7 +126,7 @@ public static class App42Server
 			}
 		case "POST /game/score/edit":
 			{
-				string id = Text(body, "scoreId");
+				string id = (string)body["scoreId"];
 				ScoreEntry s = scores.FirstOrDefault(e => e.id == id);
 				if(s == null)
 					throw new ErrorAnswer(400, "Score id '" + id + "' does not exist");
@@ -140,8 +135,7 @@ public static class App42Server
 			}
 		case "POST /storage/insert":
 			{
-				string json = Text(body, "json");
-				JObject.Parse(json);
+				string json = (string)body["json"];
 				string id = NewId();
 				List<KeyValuePair<string, string>> docs = Collection(body, true);
 				docs.Add(new KeyValuePair<string, string>(id, json));
@@ -149,39 +143,39 @@ public static class App42Server
 			}
 		case "POST /storage/findByKeyValue":
 			{
-				string key = Text(body, "key"), value = Text(body, "value");
+				string key = (string)body["key"], value = (string)body["value"];
 				IEnumerable<KeyValuePair<string, string>> found = Collection(body, false)
 					.Where(d => JObject.Parse(d.Value)[key] is JValue v && v.ToString() == value);
 				return StorageAnswer(body, found);
 			}
 		case "POST /storage/delete":
 			{
-				string id = Text(body, "docId");
+				string id = (string)body["docId"];
 				if(Collection(body, false).RemoveAll(d => d.Key == id) == 0)
 					throw new ErrorAnswer(404, "Document '" + id + "' not found");
 				return Success();
 			}
 		case "POST /push/storeDeviceToken":
 			{
-				List<DeviceToken> tokens = ListFor(deviceTokens, Text(body, "user"));
-				string token = Text(body, "token");
+				List<DeviceToken> tokens = ListFor(deviceTokens, (string)body["user"]);
+				string token = (string)body["token"];
 				tokens.RemoveAll(t => t.token == token);
-				tokens.Add(new DeviceToken { token = token, deviceType = Text(body, "deviceType") });
+				tokens.Add(new DeviceToken { token = token, deviceType = (string)body["deviceType"] });
 				return Success();
 			}
 		case "POST /push/deleteDeviceToken":
 			{
-				string token = Text(body, "token");
-				if(ListFor(deviceTokens, Text(body, "user")).RemoveAll(t => t.token == token) == 0)
+				string token = (string)body["token"];
+				if(ListFor(deviceTokens, (string)body["user"]).RemoveAll(t => t.token == token) == 0)
 					throw new ErrorAnswer(404, "Device token not found");
 				return Success();
 			}
 		case "POST /push/sendToUser":
-			ListFor(messages, Text(body, "user")).Add(Text(body, "message"));
+			ListFor(messages, (string)body["user"]).Add((string)body["message"]);
 			return Success();
 		case "POST /push/sendToAll":
 			{
-				string message = Text(body, "message");
+				string message = (string)body["message"];
 				foreach(KeyValuePair<string, List<DeviceToken>> kvp in deviceTokens.ToList())
 				{
 					if(kvp.Value.Count > 0)
@@ -209,14 +203,6 @@ public static class App42Server
 		return Guid.NewGuid().ToString("N");
 	}
 
-	static string Text(JObject body, string key)
-	{
-		JToken t = body[key];
-		if(t == null || t.Type == JTokenType.Null)
-			throw new ErrorAnswer(400, "Missing '" + key + "'");
-		return (string)t;
-	}
-
 	static List<T> ListFor<T>(Dictionary<string, List<T>> byUser, string user)
 	{
 		if(!byUser.TryGetValue(user, out List<T> list))
@@ -226,7 +212,7 @@ public static class App42Server
 
 	static List<KeyValuePair<string, string>> Collection(JObject body, bool create)
 	{
-		string key = Text(body, "db") + "/" + Text(body, "collection");
+		string key = (string)body["db"] + "/" + (string)body["collection"];
 		if(documents.TryGetValue(key, out List<KeyValuePair<string, string>> docs))
 			return docs;
 		docs = new List<KeyValuePair<string, string>>();
@@ -248,8 +234,8 @@ public static class App42Server
 	{
 		return new JObject
 		{
-			["db"] = Text(body, "db"),
-			["collection"] = Text(body, "collection"),
+			["db"] = (string)body["db"],
+			["collection"] = (string)body["collection"],
 			["documents"] = new JArray(docs.Select(d => new JObject { ["docId"] = d.Key, ["json"] = d.Value }))
 		};
 	}

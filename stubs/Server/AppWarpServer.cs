@@ -24,13 +24,11 @@
 //   updateRoomProperties {user,roomId,properties:{k:v},remove:[k]}  -> {result,room,users,properties}
 //                        (the keys in remove go first, then properties are set)
 //   chat                 {user,message}               -> {result}  (to every subscriber of the sender's room)
-//   sendMove             {user,moveData}              -> {result}  (to every subscriber of the sender's room)
-//   stopGame             {user}                       -> {result}
 //   poll                 {user,wait?}                 -> {result,events:[...]}  held until events exist
 //                        or wait milliseconds (default 1000) pass; returns and forgets the user's events.
 //   Events, sent to the subscribers of the room concerned (the acting user too, when subscribed):
 //     {"type":"userJoinedRoom","room":room,"user":name}        {"type":"userLeftRoom","room":room,"user":name}
-//     {"type":"chat","roomId":id,"sender":name,"message":text} {"type":"move","roomId":id,"sender":name,"moveData":text}
+//     {"type":"chat","roomId":id,"sender":name,"message":text}
 //     {"type":"roomPropertyChanged","room":room,"sender":name,"properties":{k:v}}  (the properties set)
 // Example: curl -x http://127.0.0.1:8642 -d '{"user":"Bob@2"}' http://appwarp.example/connect
 using System;
@@ -104,17 +102,8 @@ public static class AppWarpServer
 	public static async Task Handle(HttpContext ctx)
 	{
 		string command = ctx.Request.Path.Value.Trim('/');
-		JObject body;
-		try
-		{
-			string text = await new StreamReader(ctx.Request.Body).ReadToEndAsync();
-			body = text.Trim().Length == 0 ? new JObject() : JsonConvert.DeserializeObject<JObject>(text, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
-		}
-		catch(JsonException)
-		{
-			ctx.Response.StatusCode = 400;
-			return;
-		}
+		string text = await new StreamReader(ctx.Request.Body).ReadToEndAsync();
+		JObject body = JsonConvert.DeserializeObject<JObject>(text, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
 		JObject answer;
 		if(command == "poll")
 		{
@@ -189,10 +178,6 @@ public static class AppWarpServer
 			return UpdateProperties(user, room, roomId, body);
 		case "chat":
 			return ToRoomOfSender(user, "chat", "message", (string)body["message"]);
-		case "sendMove":
-			return ToRoomOfSender(user, "move", "moveData", (string)body["moveData"]);
-		case "stopGame":
-			return Answer(user.RoomId == null ? badRequest : success);
 		default:
 			return null;
 		}
@@ -200,10 +185,6 @@ public static class AppWarpServer
 
 	static JObject Connect(string name)
 	{
-		if(string.IsNullOrEmpty(name))
-		{
-			return Answer(badRequest);
-		}
 		User old = FindUser(name);
 		if(old != null)
 		{
@@ -227,11 +208,6 @@ public static class AppWarpServer
 
 	static JObject CreateRoom(JObject body)
 	{
-		int maxUsers = body["maxUsers"] == null ? 0 : (int)body["maxUsers"];
-		if(maxUsers < 1)
-		{
-			return Answer(badRequest);
-		}
 		Room room = new Room();
 		do
 		{
@@ -240,7 +216,7 @@ public static class AppWarpServer
 		while(FindRoom(room.Id) != null);
 		room.Name = (string)body["name"] ?? string.Empty;
 		room.Owner = (string)body["owner"] ?? string.Empty;
-		room.MaxUsers = maxUsers;
+		room.MaxUsers = (int)body["maxUsers"];
 		SetProperties(room, body["properties"]);
 		rooms.Add(room);
 		return RoomAnswer(success, room, room.Id);

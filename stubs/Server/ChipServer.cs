@@ -3,7 +3,7 @@
 //   GET /teenpatti/insert_user.php?fb_id=X          creates the player with 5000 chips, or gives the stored count
 //   GET /teenpatti/update_token.php?fb_id=X&token=N  stores N (creating the player if new)
 //   GET /teenpatti/amount.php?fb_id=X               gives the stored count (0 for an unknown player)
-// Anything else is 404; a token that is not a whole number is 400 with {"Data":[]}.
+// Anything else is 404.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http;
@@ -37,8 +37,7 @@ public static class ChipServer
 				}
 				break;
 			case "/teenpatti/update_token.php":
-				if(!int.TryParse(ctx.Request.Query["token"].ToString(), out count))
-					return Answer(ctx, 400, "{\"Data\":[]}");
+				count = int.Parse(ctx.Request.Query["token"].ToString());
 				chips[fbId] = count;
 				break;
 			case "/teenpatti/amount.php":

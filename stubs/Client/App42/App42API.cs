@@ -1,5 +1,5 @@
 // Stand-in for the App42 cloud SDK's entry points (ShepHertz App42 for Unity): App42API and ServiceAPI
-// build the services; the keys are kept but the stand-in server does not check them.
+// build the services; the stand-in server checks no keys.
 using System;
 
 namespace com.shephertz.app42.paas.sdk.csharp
@@ -10,12 +10,10 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
 	public static class App42API
 	{
-		static ServiceAPI serviceAPI = new ServiceAPI(string.Empty, string.Empty);
 		static string loggedInUser;
 
 		public static void Initialize(string apiKey, string secretKey)
 		{
-			serviceAPI = new ServiceAPI(apiKey, secretKey);
 		}
 
 		public static void SetLoggedInUser(string userName)
@@ -30,18 +28,14 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
 		public static PushNotificationService BuildPushNotificationService()
 		{
-			return serviceAPI.BuildPushNotificationService();
+			return new PushNotificationService();
 		}
 	}
 
 	public class ServiceAPI
 	{
-		readonly string apiKey, secretKey;
-
 		public ServiceAPI(string apiKey, string secretKey)
 		{
-			this.apiKey = apiKey;
-			this.secretKey = secretKey;
 		}
 
 		public ScoreBoardService BuildScoreBoardService()
@@ -52,11 +46,6 @@ namespace com.shephertz.app42.paas.sdk.csharp
 		public StorageService BuildStorageService()
 		{
 			return new StorageService();
-		}
-
-		public PushNotificationService BuildPushNotificationService()
-		{
-			return new PushNotificationService();
 		}
 	}
 }

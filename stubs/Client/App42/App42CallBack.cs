@@ -28,23 +28,12 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
 	public class App42Exception : Exception
 	{
-		readonly int httpErrorCode;
-
-		public App42Exception(string details, int httpErrorCode) : base(details)
-		{
-			this.httpErrorCode = httpErrorCode;
-		}
-
-		// 0 when the server could not be reached.
-		public int GetHttpErrorCode()
-		{
-			return httpErrorCode;
-		}
+		public App42Exception(string details) : base(details) { }
 	}
 
 	// What was asked for does not exist (HTTP 404), e.g. a user without scores.
 	public class App42NotFoundException : App42Exception
 	{
-		public App42NotFoundException(string details) : base(details, 404) { }
+		public App42NotFoundException(string details) : base(details) { }
 	}
 }

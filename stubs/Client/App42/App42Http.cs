@@ -33,7 +33,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 				}
 				catch(Exception e)
 				{
-					error = new App42Exception(e.Message, 0);
+					error = new App42Exception(e.Message);
 				}
 				if(callBack == null)
 					return;
@@ -59,7 +59,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			}
 			if(status == 404)
 				return new App42NotFoundException(details);
-			return new App42Exception(details, status);
+			return new App42Exception(details);
 		}
 	}
 }

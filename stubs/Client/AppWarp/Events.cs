@@ -36,7 +36,7 @@ namespace com.shephertz.app42.gaming.multiplayer.client.events
 	{
 		readonly byte result;
 
-		public WarpEvent(byte result)
+		public WarpEvent(byte result = 0)
 		{
 			this.result = result;
 		}
@@ -60,14 +60,11 @@ namespace com.shephertz.app42.gaming.multiplayer.client.events
 	// Named by the game's listener; WarpClient never produces it (the game asks for no user list).
 	public class AllUsersEvent : WarpEvent
 	{
-		public AllUsersEvent(byte result) : base(result) {}
 	}
 
 	// Named by the game's listener; WarpClient never produces it (the game asks for no room list).
 	public class AllRoomsEvent : WarpEvent
 	{
-		public AllRoomsEvent(byte result) : base(result) {}
-
 		public string[] getRoomIds()
 		{
 			return new string[0];
@@ -176,18 +173,12 @@ namespace com.shephertz.app42.gaming.multiplayer.client.events
 	{
 	}
 
+	// Named by the game's listener; WarpClient never produces it (the game's sendMove never runs).
 	public class MoveEvent
 	{
-		readonly string sender;
-
-		public MoveEvent(string sender)
-		{
-			this.sender = sender;
-		}
-
 		public string getSender()
 		{
-			return sender;
+			return null;
 		}
 	}
 }

@@ -2,7 +2,7 @@
 // stand-in server at http://appwarp.example/ (reached through http_proxy; the protocol is described at
 // the top of stubs/Server/AppWarpServer.cs). Requests are sent in the call, in order; the answer is
 // queued as the matching event. While connected, a background long poll fetches the notifications
-// (joins, leaves, chat, property changes, moves) and queues them too. Update(), which the game calls
+// (joins, leaves, chat, property changes) and queues them too. Update(), which the game calls
 // every FixedUpdate, hands everything queued to the listeners in arrival order, on the caller's thread.
 using System;
 using System.Collections.Generic;
@@ -35,7 +35,6 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 		readonly List<LobbyRequestListener> lobbyListeners = new List<LobbyRequestListener>();
 		readonly List<NotifyListener> notifyListeners = new List<NotifyListener>();
 		readonly List<RoomRequestListener> roomListeners = new List<RoomRequestListener>();
-		readonly List<UpdateRequestListener> updateListeners = new List<UpdateRequestListener>();
 		readonly List<ZoneRequestListener> zoneListeners = new List<ZoneRequestListener>();
 		readonly Queue<Action> received = new Queue<Action>();
 		string username = string.Empty;
@@ -83,9 +82,9 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 			roomListeners.Add(listener);
 		}
 
+		// The game sends no peer updates, so this listener is never called.
 		public void AddUpdateRequestListener(UpdateRequestListener listener)
 		{
-			updateListeners.Add(listener);
 		}
 
 		public void AddZoneRequestListener(ZoneRequestListener listener)
@@ -213,10 +212,9 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 			Post(roomListeners, l => l.onUpdatePropertyDone(answer));
 		}
 
+		// The game's only callers never run (appwarp.StopGame has no caller, onGameStarted no event).
 		public void stopGame()
 		{
-			byte result = Result(Request("stopGame", new JObject()));
-			Post(roomListeners, l => l.onStopGameDone(result));
 		}
 
 		public void SendChat(string message)
@@ -227,12 +225,8 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 			Post(chatListeners, l => l.onSendChatDone(result));
 		}
 
-		// The subscribers of the sender's room get onMoveCompleted.
 		public void sendMove(string moveData)
 		{
-			JObject body = new JObject();
-			body["moveData"] = moveData;
-			Request("sendMove", body);
 		}
 
 		// Hands what was queued before this call to the listeners, in arrival order.
@@ -358,10 +352,6 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 			case "roomPropertyChanged":
 				Dictionary<string, object> properties = ToProperties(notification["properties"]);
 				Post(notifyListeners, l => l.onUserChangeRoomProperty(room, sender, properties));
-				break;
-			case "move":
-				MoveEvent move = new MoveEvent(sender);
-				Post(notifyListeners, l => l.onMoveCompleted(move));
 				break;
 			}
 		}

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's widgets: UIWidget (alpha, depth) and the three the scene shows, UILabel
-// (text), UISprite (spriteName, fillAmount; hidden with enabled) and UITexture (mainTexture).
+// (text), UISprite (fillAmount; hidden with enabled) and UITexture (mainTexture).
 // Nothing is drawn; the host reads the values.
 using UnityEngine;
 
@@ -17,8 +17,6 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-	public string spriteName { get; set; }
-
 	public float fillAmount { get; set; } = 1f;
 }
 

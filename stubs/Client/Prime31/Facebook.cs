@@ -36,15 +36,10 @@ public class Facebook
 {
 	public static readonly Facebook instance = new Facebook();
 
-	// Answers (error, result): result is the JSON text, error null; only "me" is known.
+	// Answers (error, result): result is the JSON text, error null (the game asks only "me").
 	public void graphRequest(string graphPath, Action<string, object> completionHandler)
 	{
-		Answer(completionHandler, account =>
-		{
-			if(graphPath != "me")
-				throw new InvalidOperationException("the stand-in knows only the graph path \"me\", not \"" + graphPath + "\"");
-			return new JObject { ["id"] = account["id"], ["name"] = account["name"], ["first_name"] = account["first_name"] };
-		});
+		Answer(completionHandler, account => new JObject { ["id"] = account["id"], ["name"] = account["name"], ["first_name"] = account["first_name"] });
 	}
 
 	// Answers (error, result): result is {"data":[{"id":..,"name":..},..]} as JSON text, error null.

@@ -144,11 +144,6 @@ namespace com.shephertz.app42.gaming.multiplayer.client.SimpleJSON
 			set { members[key] = value is null ? Missing : value; }
 		}
 
-		public override int Count
-		{
-			get { return members.Count; }
-		}
-
 		internal override JToken ToToken()
 		{
 			JObject result = new JObject();
@@ -173,16 +168,6 @@ namespace com.shephertz.app42.gaming.multiplayer.client.SimpleJSON
 		public override int Count
 		{
 			get { return items.Count; }
-		}
-
-		internal override JToken ToToken()
-		{
-			JArray result = new JArray();
-			foreach(JSONNode item in items)
-			{
-				result.Add(item.ToToken());
-			}
-			return result;
 		}
 	}
 

@@ -10,13 +10,7 @@ namespace UnityEngine
 	{
 		readonly string javaName;
 
-		public AndroidJavaObject(string className, params object[] args)
-		{
-			javaName = className;
-			Log("new " + className, args);
-		}
-
-		internal AndroidJavaObject(string javaName, bool quiet)
+		internal AndroidJavaObject(string javaName)
 		{
 			this.javaName = javaName;
 		}
@@ -50,7 +44,7 @@ namespace UnityEngine
 		static T Result<T>(string javaName)
 		{
 			if(typeof(T) == typeof(AndroidJavaObject))
-				return (T)(object)new AndroidJavaObject(javaName, true);
+				return (T)(object)new AndroidJavaObject(javaName);
 			return default(T);
 		}
 
@@ -63,7 +57,7 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) : base(className, true)
+		public AndroidJavaClass(string className) : base(className)
 		{
 			Console.WriteLine("[Android] class " + className);
 		}

@@ -21,21 +21,6 @@ namespace UnityEngine
 			return owner.GetComponent<T>();
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			return owner.GetComponentInChildren<T>();
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			return owner.GetComponentsInChildren<T>();
-		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			owner.SendMessage(methodName, value);
-		}
-
 		// Removes just this component at the end of the frame.
 		internal override void DestroyNow()
 		{

@@ -1,5 +1,5 @@
-// Stand-in for Unity's coroutines (Coroutine, YieldInstruction, WaitForSeconds) and for the timers
-// behind MonoBehaviour.Invoke/InvokeRepeating. A coroutine may yield null (the next frame),
+// Stand-in for Unity's coroutines (Coroutine, WaitForSeconds) and for the timers behind
+// MonoBehaviour.InvokeRepeating. A coroutine may yield null (the next frame),
 // WaitForSeconds, a WWW (until it is done) or another Coroutine (until it ends); it resumes after
 // Update, at least one frame later. Both stop when their object is deactivated or destroyed.
 using System;
@@ -8,11 +8,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -22,7 +18,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		const double Epsilon = 1e-5;
 		static readonly List<Coroutine> running = new List<Coroutine>();
@@ -128,10 +124,7 @@ namespace UnityEngine
 						t.cancelled = true;
 						break;
 					}
-					if(t.rate < 0f)
-						t.cancelled = true;
-					else
-						t.due = t.rate > 0f ? t.due + t.rate : Engine.time + 2 * Epsilon;
+					t.due = t.rate > 0f ? t.due + t.rate : Engine.time + 2 * Epsilon;
 					Engine.Call(t.owner, t.methodName);
 				}
 			}
@@ -161,7 +154,7 @@ namespace UnityEngine
 			timers.Clear();
 		}
 
-		// rate < 0: once; rate 0: once a frame.
+		// rate 0: once a frame.
 		internal static void Invoke(MonoBehaviour owner, string methodName, float delay, float rate)
 		{
 			if(Engine.Method(owner.GetType(), methodName) == null)

@@ -10,11 +10,6 @@ namespace UnityEngine
 			Console.WriteLine("[Log] " + message);
 		}
 
-		public static void LogWarning(object message)
-		{
-			Console.WriteLine("[Warning] " + message);
-		}
-
 		public static void LogError(object message)
 		{
 			Console.WriteLine("[Error] " + message);

@@ -28,7 +28,6 @@ namespace UnityEngine
 		internal static float deltaTime;
 		internal static int frameCount;
 		internal static int loadLevelRequested = -1;
-		static int sequence;
 		static bool quitDone;
 
 		// Thread-safe: runs the action on the main loop during the next Frame.
@@ -157,7 +156,6 @@ namespace UnityEngine
 
 		internal static void Register(MonoBehaviour mb)
 		{
-			mb.sequence = ++sequence;
 			behaviours.Add(mb);
 		}
 
@@ -252,10 +250,7 @@ namespace UnityEngine
 			{
 				Application.loadedLevelIndex = loadLevelRequested;
 				loadLevelRequested = -1;
-				if(LoadLevel != null)
-					LoadLevel();
-				else
-					Debug.LogWarning("Application.LoadLevel: the host set no Engine.LoadLevel");
+				LoadLevel();
 			}
 		}
 

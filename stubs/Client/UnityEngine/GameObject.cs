@@ -12,10 +12,6 @@ namespace UnityEngine
 		internal bool active = true;
 		readonly Transform trans;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		// A new object joins the scene as a root.
 		public GameObject(string name)
 		{
@@ -53,16 +49,6 @@ namespace UnityEngine
 					return found;
 			}
 			return default(T);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach(Component c in components)
-			{
-				if(type.IsInstanceOfType(c))
-					return c;
-			}
-			return null;
 		}
 
 		// Depth first, this object included, active objects only.
@@ -126,38 +112,37 @@ namespace UnityEngine
 		}
 
 		// The first active object with this name; a name with '/' matches the end of the object's
-		// path ("Tables/0/btnJoin"), and a leading '/' the whole path.
+		// path ("Tables/0/btnJoin").
 		public static GameObject Find(string name)
 		{
 			if(string.IsNullOrEmpty(name))
 				return null;
-			bool anchored = name.StartsWith("/");
-			string[] path = (anchored ? name.Substring(1) : name).Split('/');
+			string[] path = name.Split('/');
 			foreach(GameObject root in Engine.roots.ToArray())
 			{
-				GameObject found = root.FindActive(path, anchored);
+				GameObject found = root.FindActive(path);
 				if(!(found is null))
 					return found;
 			}
 			return null;
 		}
 
-		GameObject FindActive(string[] path, bool anchored)
+		GameObject FindActive(string[] path)
 		{
 			if(!active)
 				return null;
-			if(MatchesPath(path, anchored))
+			if(MatchesPath(path))
 				return this;
 			foreach(Transform child in trans.children)
 			{
-				GameObject found = child.gameObject.FindActive(path, anchored);
+				GameObject found = child.gameObject.FindActive(path);
 				if(!(found is null))
 					return found;
 			}
 			return null;
 		}
 
-		bool MatchesPath(string[] path, bool anchored)
+		bool MatchesPath(string[] path)
 		{
 			Transform t = trans;
 			for(int i = path.Length - 1; i >= 0; i--)
@@ -166,7 +151,7 @@ namespace UnityEngine
 					return false;
 				t = t.parentTransform;
 			}
-			return !anchored || t is null;
+			return true;
 		}
 
 		// Calls the named method, private ones too, on every script of this object: the one taking

@@ -1,6 +1,4 @@
 // Stand-in for Unity's value types and maths helpers: Vector3, Rect, Color, Mathf and Random.
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Vector3
@@ -36,16 +34,6 @@ namespace UnityEngine
 		{
 			return other is Vector3 v && x == v.x && y == v.y && z == v.z;
 		}
-
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2;
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
 	}
 
 	public struct Rect
@@ -65,31 +53,14 @@ namespace UnityEngine
 		public float width { get; set; }
 
 		public float height { get; set; }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-		}
 	}
 
+	// Only handed to the IMGUI colours (nothing is drawn).
 	public struct Color
 	{
-		public float r;
-		public float g;
-		public float b;
-		public float a;
+		public static Color red { get { return new Color(); } }
 
-		public Color(float r, float g, float b, float a)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
-
-		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-
-		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+		public static Color white { get { return new Color(); } }
 	}
 
 	public static class Mathf
@@ -113,12 +84,6 @@ namespace UnityEngine
 		public static int Range(int min, int max)
 		{
 			return max <= min ? min : random.Next(min, max);
-		}
-
-		// Both ends included.
-		public static float Range(float min, float max)
-		{
-			return min + (float)random.NextDouble() * (max - min);
 		}
 	}
 }

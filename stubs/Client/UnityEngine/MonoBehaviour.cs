@@ -1,6 +1,6 @@
 // Stand-in for Unity's MonoBehaviour: the base of every script. Its Awake, Start, Update,
 // FixedUpdate, OnGUI and OnApplicationQuit are found by name (private too) and called by Engine;
-// coroutines, Invoke and InvokeRepeating run on the engine clock.
+// coroutines and InvokeRepeating run on the engine clock.
 using System.Collections;
 using System.Reflection;
 
@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
-		internal int sequence;
 		internal bool awoken;
 		internal bool started;
 
@@ -58,11 +57,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName)
 		{
 			Coroutine.Stop(this, methodName);
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			Coroutine.Invoke(this, methodName, time, -1f);
 		}
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate)

@@ -38,9 +38,8 @@ namespace UnityEngine
 		}
 
 		// Copies the whole hierarchy (children, names, active flags, components). References into
-		// the copied hierarchy point at the copies, lists are new lists, delegates bound to a copied
-		// component are bound to its copy; anything else is shared. The copy is a root object and
-		// wakes at once when active.
+		// the copied hierarchy point at the copies, lists are new lists; anything else is shared. The
+		// copy is a root object and wakes at once when active.
 		public static Object Instantiate(Object original)
 		{
 			GameObject source = original as GameObject;
@@ -99,13 +98,6 @@ namespace UnityEngine
 				return null;
 			if(value is Object)
 				return map.TryGetValue(value, out object copy) ? copy : value;
-			if(value is Delegate d)
-				return RemapDelegate(d, map);
-			if(value is EventDelegate e)
-			{
-				Delegate callback = RemapDelegate(e.callback, map);
-				return ReferenceEquals(callback, e.callback) ? e : new EventDelegate((EventDelegate.Callback)callback);
-			}
 			Type type = value.GetType();
 			if(type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
@@ -115,25 +107,6 @@ namespace UnityEngine
 				return list;
 			}
 			return value;
-		}
-
-		static Delegate RemapDelegate(Delegate d, Dictionary<object, object> map)
-		{
-			if(d is null)
-				return null;
-			Delegate result = null;
-			bool changed = false;
-			foreach(Delegate part in d.GetInvocationList())
-			{
-				Delegate p = part;
-				if(!(part.Target is null) && map.TryGetValue(part.Target, out object target))
-				{
-					p = Delegate.CreateDelegate(part.GetType(), target, part.Method);
-					changed = true;
-				}
-				result = Delegate.Combine(result, p);
-			}
-			return changed ? result : d;
 		}
 
 		public static bool operator ==(Object a, Object b)

@@ -39,11 +39,6 @@ namespace UnityEngine
 			Write();
 		}
 
-		// Every change is already on disk.
-		public static void Save()
-		{
-		}
-
 		// For the host: forget what was read, so the next call reads PLAYER_PREFS (and its file) anew.
 		public static void Reload()
 		{

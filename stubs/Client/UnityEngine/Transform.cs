@@ -25,14 +25,6 @@ namespace UnityEngine
 			{
 				if(ReferenceEquals(value, parentTransform))
 					return;
-				for(Transform t = value; !(t is null); t = t.parentTransform)
-				{
-					if(ReferenceEquals(t, this))
-					{
-						Debug.LogError("Transform.parent: " + name + " cannot go under itself");
-						return;
-					}
-				}
 				bool before = gameObject.activeInHierarchy;
 				Link(value);
 				Engine.ActiveChanged(gameObject, before);

@@ -50,7 +50,7 @@ namespace UnityEngine
 			get
 			{
 				if(picture is null && done && bytes != null && bytes.Length > 0)
-					picture = new Texture2D(bytes);
+					picture = new Texture2D();
 				return picture;
 			}
 		}

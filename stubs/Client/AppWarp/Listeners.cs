@@ -33,7 +33,6 @@ namespace com.shephertz.app42.gaming.multiplayer.client.listener
 		void onUnSubscribeRoomDone(RoomEvent eventObj);
 		void onGetLiveRoomInfoDone(LiveRoomInfoEvent eventObj);
 		void onUpdatePropertyDone(LiveRoomInfoEvent eventObj);
-		void onStopGameDone(byte result);
 	}
 
 	public interface ChatRequestListener
@@ -52,6 +51,5 @@ namespace com.shephertz.app42.gaming.multiplayer.client.listener
 		void onUserLeftRoom(RoomData eventObj, string username);
 		void onChatReceived(ChatEvent eventObj);
 		void onUserChangeRoomProperty(RoomData roomData, string sender, Dictionary<string, object> properties);
-		void onMoveCompleted(MoveEvent move);
 	}
 }

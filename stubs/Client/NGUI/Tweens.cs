@@ -33,7 +33,7 @@ public abstract class UITweener : MonoBehaviour
 		elapsed += Engine.deltaTime;
 		if(elapsed + 1e-5f >= duration)
 		{
-			Finish();
+			Sample(1f);
 			enabled = false;
 			EventDelegate.Execute(onFinished);
 		}
@@ -43,15 +43,13 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	// factor from 0 (from) to 1 (to), before the end.
+	// factor from 0 (from) to 1 (to).
 	protected abstract void Sample(float factor);
 
-	// Sets exactly the target.
-	protected abstract void Finish();
-
+	// At 1, exactly the target.
 	protected static float Lerp(float from, float to, float factor)
 	{
-		return from + (to - from) * factor;
+		return factor >= 1f ? to : from + (to - from) * factor;
 	}
 
 	protected static Vector3 Lerp(Vector3 from, Vector3 to, float factor)
@@ -83,11 +81,6 @@ public class TweenPosition : UITweener
 	{
 		value = Lerp(from, to, factor);
 	}
-
-	protected override void Finish()
-	{
-		value = to;
-	}
 }
 
 public class TweenScale : UITweener
@@ -112,11 +105,6 @@ public class TweenScale : UITweener
 	protected override void Sample(float factor)
 	{
 		value = Lerp(from, to, factor);
-	}
-
-	protected override void Finish()
-	{
-		value = to;
 	}
 }
 
@@ -156,10 +144,5 @@ public class TweenAlpha : UITweener
 	protected override void Sample(float factor)
 	{
 		value = Lerp(from, to, factor);
-	}
-
-	protected override void Finish()
-	{
-		value = to;
 	}
 }

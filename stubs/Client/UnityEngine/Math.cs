@@ -34,6 +34,11 @@ namespace UnityEngine
 		{
 			return other is Vector3 v && x == v.x && y == v.y && z == v.z;
 		}
+
+		public override string ToString()
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+		}
 	}
 
 	public struct Rect
@@ -53,6 +58,11 @@ namespace UnityEngine
 		public float width { get; set; }
 
 		public float height { get; set; }
+
+		public override string ToString()
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+		}
 	}
 
 	// Only handed to the IMGUI colours (nothing is drawn).

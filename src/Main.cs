@@ -2013,7 +2013,7 @@ public class Main : MonoBehaviour
 		{
 			spriteWonPlayer[i].SetActive(false);
 		}
-		if (appwarp.Instance.noOfJoinedUser >= 2)
+		if (appwarp.Instance.noOfJoinedUser >= 1)
 		{
 			WinnerCalculation.Instance.playerRequestedSideShowCount = 0;
 			WinnerCalculation.Instance.playerAcceptedSideShowCount = 0;

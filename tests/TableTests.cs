@@ -217,6 +217,7 @@ public class TableTests
 		Assert.True(Device.Until(() => Device.Active("Tables/0/btnInvite") && Device.Active("Tables/0/lblAmount")));
 		Assert.Equal(string.Empty, Device.Label("lblUserName1"));
 		Assert.True(Device.Until(() => Device.Active("spriteWonPlayer2") && PlayerPrefs.GetInt("PlayerChipes") == 4980 + 28));
+		Assert.True(Device.Until(() => Main.Instance.lblTotalAmount.text == string.Empty && GameObject.Find("c14").transform.localPosition == new Vector3(0, 75, 0)));
 		Commands.Run("key Escape");
 		Assert.True(Device.Until(() => Device.Active("popUpBackToLobby")));
 		Commands.Run("call GUIManager.BtnBackToLobby");

@@ -69,8 +69,8 @@ public class FBHandler : MonoBehaviour {
 	
 	public void FBLoginFirstTime()
 	{
+		FacebookManager.sessionOpenedEvent += FBLogin;
 		FacebookAndroid.loginWithReadPermissions(new[] { "email","user_birthday", "user_friends" });
-		FBLogin();
 		
 	}
 	
@@ -80,6 +80,12 @@ public class FBHandler : MonoBehaviour {
 	//Get Facebook Details
 	public void FBLogin()
 	{
+		FacebookManager.sessionOpenedEvent -= FBLogin;
+		userNameForLeaderBoard.Clear();
+		picURL.Clear();
+		MultiPlayerController.Instance.FBUserName.Clear();
+		MultiPlayerController.Instance.FBUserID.Clear();
+		MultiPlayerController.Instance.FBProfilePic.Clear();
 		#region Facebook Android
 		Facebook.instance.graphRequest("me", MeCallBack);
 		Facebook.instance.getFriends(FriendCallBack);
@@ -89,7 +95,12 @@ public class FBHandler : MonoBehaviour {
 	
 	void MeCallBack(string error, object result)
 	{
-			
+		if(error != null)
+		{
+			ICLoginScreen.SetActive(true);
+			MultiPlayerController.Instance.popUpLoading.SetActive(false);
+			return;
+		}
 		var json = SimpleJSON.JObject.Parse(result.ToString());
 		
 		fbUserName = (string)json["name"];
@@ -121,8 +132,8 @@ public class FBHandler : MonoBehaviour {
 			{
 			case "FirstTimeLogin":
 				
+				FacebookManager.sessionOpenedEvent += FBLogin;
 				FacebookAndroid.loginWithReadPermissions(new[] { "email","user_birthday", "user_friends" });
- 				FBLogin();
 					
 				break;
 			case "DefaultLogin":
@@ -203,7 +214,8 @@ public class FBHandler : MonoBehaviour {
 	
 	private void FriendCallBack(string error, object result)
 	{
-	
+		if(error != null)
+			return;
 		var json = SimpleJSON.JObject.Parse(result.ToString());
 	
 		for(int i=0; i<json["data"].Count ; i++)
@@ -306,8 +318,8 @@ public class FBHandler : MonoBehaviour {
 	
 	public IEnumerator GetUserScore()
 	{
-		Debug.Log("getscore\t"+useridtest);
-		string postScore = "http://gamestats.example/teenpatti/amount.php?fb_id="+useridtest;
+		Debug.Log("getscore\t"+fbUserId);
+		string postScore = "http://gamestats.example/teenpatti/amount.php?fb_id="+fbUserId;
 		WWW post = new WWW (postScore);
 		yield return post;
 		

@@ -237,6 +237,7 @@ public class GUIManager : MonoBehaviour {
 			return;
 		}
 		PlayerPrefs.SetInt("PlayerChipes",PlayerPrefs.GetInt("PlayerChipes")-a);
+		FBHandler.Instance.UpdateScore();
 		appwarp.Instance.SendTips(a,MultiPlayerController.Instance.myTableNo);
 		GameObject.Find("Tables/"+MultiPlayerController.Instance.myTableNo+"/"+appwarp.Instance.username).GetComponent<UILabel>().text="$ "+PlayerPrefs.GetInt("PlayerChipes");
 		ScaleDownPopUp(tipsScreen);
@@ -354,11 +355,12 @@ public class GUIManager : MonoBehaviour {
 
 	IEnumerator LazzyLoading(Dictionary<string,UITexture>info)
 	{
-		foreach(KeyValuePair<string,UITexture> detail in info)
+		foreach(KeyValuePair<string,UITexture> detail in new Dictionary<string,UITexture>(info))
 		{
 			WWW www=new WWW("http://graph.facebook.com/"+detail.Key+"/picture?type=small");
 			yield return www;
-			detail.Value.mainTexture=www.texture;
+			if(detail.Value!=null)
+				detail.Value.mainTexture=www.texture;
 		}
 	}
 

@@ -2151,9 +2151,9 @@ public class Main : MonoBehaviour
 			inGamePlayer[0].SetActive(false);
 			if (currentPlayers.Contains(1))
 			{
-				isPlayerInTable["1"] = false;
 				currentPlayers.Remove(1);
 				BtnPack_1();
+				isPlayerInTable["1"] = false;
 			}
 		}
 		else
@@ -2170,8 +2170,9 @@ public class Main : MonoBehaviour
 			inGamePlayer[1].SetActive(false);
 			if (currentPlayers.Contains(2))
 			{
-				isPlayerInTable["2"] = false;
+				currentPlayers.Remove(2);
 				BtnPack_2();
+				isPlayerInTable["2"] = false;
 			}
 		}
 		else
@@ -2185,12 +2186,12 @@ public class Main : MonoBehaviour
 	{
 		if (isPlayerInTable["3"])
 		{
-			isPlayerInTable["3"] = false;
 			if (currentPlayers.Contains(3))
 			{
 				currentPlayers.Remove(3);
 				BtnPack_3();
 			}
+			isPlayerInTable["3"] = false;
 		}
 		else
 		{
@@ -2202,12 +2203,12 @@ public class Main : MonoBehaviour
 	{
 		if (isPlayerInTable["4"])
 		{
-			isPlayerInTable["4"] = false;
 			if (currentPlayers.Contains(4))
 			{
 				currentPlayers.Remove(4);
 				BtnPack_4();
 			}
+			isPlayerInTable["4"] = false;
 		}
 		else
 		{
@@ -2219,12 +2220,12 @@ public class Main : MonoBehaviour
 	{
 		if (isPlayerInTable["5"])
 		{
-			isPlayerInTable["5"] = false;
 			if (currentPlayers.Contains(5))
 			{
 				currentPlayers.Remove(5);
 				BtnPack_5();
 			}
+			isPlayerInTable["5"] = false;
 		}
 		else
 		{

@@ -340,9 +340,9 @@ public class MultiPlayerController : MonoBehaviour {
 			invitationJson["UserName"]		= FBHandler.Instance.fbUserName;
 			invitationJson["BootAmount"]	= ""+AmountCalculation.Instance.baseAmount;
 			invitationJson["ComponentName"]	= "Invitation";
-			// CreateTime is written in the local default format, which the receiving side parses
-			// back to measure its age.
-			invitationJson["CreateTime"]	= ""+System.DateTime.Now.ToString();
+			// CreateTime is written in UTC in the round-trip format, which the receiving side parses
+			// back, in any time zone or language, to measure its age.
+			invitationJson["CreateTime"]	= ""+System.DateTime.UtcNow.ToString("o");
 			
 			StorageTest.Instance.StorSingleChallengeToDB(invitationJson.ToString());
 			string textToSend = "Hey, "+FBHandler.Instance.fbUserName+" sent you invitation for Teen Pati !";
@@ -355,9 +355,9 @@ public class MultiPlayerController : MonoBehaviour {
 	
 	public void StoreReceivedInvitationInPlayerPref(string jsonString) {
 		JSONNode json = JSON.Parse(jsonString);
-		DateTime fromCreateTime 		= DateTime.Parse((string)json["CreateTime"]);
+		DateTime fromCreateTime 		= DateTime.Parse((string)json["CreateTime"],System.Globalization.CultureInfo.InvariantCulture);
 		// Formatting and re-parsing the current time truncates it to the precision of the default
-		// string format, the same precision the stored CreateTime was written with.
+		// string format, whole seconds, which moves the age by less than a second.
 		DateTime compareWthCurrTime 	= DateTime.Parse(DateTime.Now.ToString().ToString());
 		TimeSpan Duration 				= compareWthCurrTime.Subtract(fromCreateTime).Duration(); 
 		double finleComparedTime 		= Duration.TotalMinutes;
@@ -393,7 +393,7 @@ public class MultiPlayerController : MonoBehaviour {
 			
 			string jsonString = PlayerPrefs.GetString("Invitation"+k.ToString());
 			JSONNode json = JSON.Parse(jsonString);
-			DateTime fromCreateTime 		= DateTime.Parse((string)json["CreateTime"]);
+			DateTime fromCreateTime 		= DateTime.Parse((string)json["CreateTime"],System.Globalization.CultureInfo.InvariantCulture);
 			DateTime compareWthCurrTime 	= DateTime.Parse(DateTime.Now.ToString());
 			TimeSpan Duration 				= compareWthCurrTime.Subtract(fromCreateTime).Duration();
 			double finleComparedTime 		= Duration.TotalMinutes;

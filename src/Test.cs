@@ -28,6 +28,7 @@ public class Test : MonoBehaviour {
         // An unfinished request or any error counts as not connected.
         if(wwwPlayNow.isDone == false || err != null)
         {
+            StopCoroutine("ICDefaultPlayNow");
 			Debug.LogError ("NotConnected");
         }
         else

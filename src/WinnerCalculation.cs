@@ -615,6 +615,11 @@ public class WinnerCalculation : MonoBehaviour
                 appwarp.Instance.DisplayWinnerForSideShow(Main.Instance.playerAcceptedForSideShow, Main.Instance.playerRequestedForSideShow);
             }
 		}
+		else if(playerAcceptedSideShowCount >= 38 && playerAcceptedSideShowCount == playerRequestedSideShowCount)
+		{
+			// Two pairs of the same rank: the third card decides.
+			HandleRandomCard(tempAccepted , tempRequested);
+		}
 		else if(playerAcceptedSideShowCount != 0 && playerRequestedSideShowCount != 0 && playerAcceptedSideShowCount == playerRequestedSideShowCount)
 		{
 			if(PlayerPrefs.GetInt("IsSlideShow") == 0)

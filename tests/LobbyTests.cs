@@ -35,7 +35,7 @@ static class Lobby
 	// An invitation as another device stores it (MultiPlayerController.BtnSendInvitation).
 	public static void Invite(string sender, string name, string roomId)
 	{
-		JObject doc = new JObject { ["RoomId"] = roomId, ["SenderId"] = sender, ["ReceiverId"] = "100001", ["UserName"] = name, ["BootAmount"] = "10", ["CreateTime"] = DateTime.Now.ToString() };
+		JObject doc = new JObject { ["RoomId"] = roomId, ["SenderId"] = sender, ["ReceiverId"] = "100001", ["UserName"] = name, ["BootAmount"] = "10", ["CreateTime"] = DateTime.UtcNow.ToString("o") };
 		Ask("http://app42.example/storage/insert", new JObject { ["db"] = "TEENPATTI", ["collection"] = "Invitations", ["json"] = doc.ToString() });
 	}
 
@@ -82,6 +82,13 @@ static class Lobby
 	public static string Texts(Transform row, params string[] labels)
 	{
 		return string.Join("|", labels.Select(l => row.FindChild(l).GetComponent<UILabel>().text));
+	}
+
+	// The device's clock moves to that time zone (null: the machine's own).
+	public static void Zone(string id)
+	{
+		Environment.SetEnvironmentVariable("TZ", id);
+		TimeZoneInfo.ClearCachedData();
 	}
 
 	// The network goes (the in-process server stops) and comes back on the same port.
@@ -158,6 +165,20 @@ public class SignInTests : LobbyTest
 		Commands.Run("call FBHandler.BtnTryAgain");
 		Assert.True(Device.Until(() => Device.Label("lblPlayerChipes") == "$ 5000" && appwarp.Instance.username == "Alice@100001"));
 		Assert.False(Device.Active("ICLoginScreen") || Device.Active("fbLoginScreen"));
+	}
+
+	[Fact]
+	public void AFailedFacebookRequestShowsRetry()
+	{
+		Device.Start("nobody");
+		Commands.Run("click btnLogin");
+		Assert.True(Device.Until(() => Device.Active("ICLoginScreen")));
+		Assert.False(MultiPlayerController.Instance.popUpLoading.activeSelf);
+		Environment.SetEnvironmentVariable("FB_ACCOUNT", Path.Combine(Device.Repo, "stubs", "accounts", "alice.json"));
+		Commands.Run("call FBHandler.BtnTryAgain");
+		Assert.True(Device.Active("fbLoginScreen"));
+		Commands.Run("click btnLogin");
+		Assert.True(Device.Until(() => Device.Label("lblPlayerChipes") == "$ 5000" && MultiPlayerController.Instance.FBUserName.Count == 2));
 	}
 
 	[Fact]
@@ -309,6 +330,22 @@ public class InvitationTests : LobbyTest
 		Assert.Empty(Lobby.Invitations("100003"));
 		Assert.Empty(Lobby.Push("100003", "messages"));
 		Assert.True(Device.Active("gamePlayScreen") && !Device.Active("scrollFBFriends"));
+
+		// Sent from India, received in New York: the invitation is as new there.
+		string zone = Environment.GetEnvironmentVariable("TZ");
+		try
+		{
+			Lobby.Zone("Asia/Kolkata");
+			Commands.Run("call MultiPlayerController.BtnSendInvitation");
+			Assert.True(Device.Until(() => Lobby.Invitations("100002").Count == 2));
+			Lobby.Zone("America/New_York");
+			MultiPlayerController.Instance.StoreReceivedInvitationInPlayerPref((string)Lobby.Invitations("100002")[1]["json"]);
+			Assert.Equal(1, PlayerPrefs.GetInt("InvitationCounter"));
+		}
+		finally
+		{
+			Lobby.Zone(zone);
+		}
 	}
 
 	[Fact]

@@ -64,7 +64,7 @@ public class RuleTests
 
 	static string Invitation(string from, double minutes)
 	{
-		return new JObject { ["RoomId"] = "77", ["SenderId"] = "100002", ["ReceiverId"] = "100001", ["UserName"] = from, ["BootAmount"] = "100", ["ComponentName"] = "Invitation", ["CreateTime"] = DateTime.Now.AddMinutes(minutes).ToString() }.ToString();
+		return new JObject { ["RoomId"] = "77", ["SenderId"] = "100002", ["ReceiverId"] = "100001", ["UserName"] = from, ["BootAmount"] = "100", ["ComponentName"] = "Invitation", ["CreateTime"] = DateTime.UtcNow.AddMinutes(minutes).ToString("o") }.ToString();
 	}
 
 	// Alice's countdown ends and she deals the first round: the cards she names, once the last has
@@ -111,6 +111,7 @@ public class RuleTests
 			{ "h10,s10,c02", "h14,d12,c09", "A" },	// a pair beats a high card, on either side
 			{ "h14,d12,c09", "h10,s10,c02", "R" },
 			{ "h10,s10,c02", "d11,c11,h03", "R" },	// the higher pair
+			{ "h10,s10,c02", "d10,c10,h05", "R" },	// the same pair: the third card
 			{ "d14,d09,d03", "s14,s10,s02", "R" },	// two colours: here the second card decides
 			{ "h13,d12,c09", "s14,c03,d05", "R" },	// high cards: the first card decides
 			{ "h14,d12,c09", "s14,c12,d08", "A" },	// ... or the third

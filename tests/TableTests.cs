@@ -141,6 +141,17 @@ public class TableTests
 		Assert.Equal(4990, PlayerPrefs.GetInt("PlayerChipes"));
 	}
 
+	// Taking a player off the table in a round packs their hand: Carol, at seat 2, holds c02, d05, h09.
+	[Fact]
+	public void TakingAPlayerOffTheTablePacksTheirHand()
+	{
+		Round(1, "c14,c02,s03,d14,d05,s07,h14,h09,c11", 2);
+		Commands.Run("call Main.BtnPlayer_3");
+		Assert.Equal("Pack", Device.Label("lblUserName3"));
+		Assert.True(!Sprite("c02") && !Sprite("d05") && Device.Active("Tables/2/ProfileBGForPack"));
+		Assert.False(Main.Instance.isPlayerInTable["3"]);
+	}
+
 	[Fact]
 	public void WhenTheOthersPackMyTurnWinsThePot()
 	{
@@ -283,6 +294,7 @@ public class TableTests
 	{
 		Peer bob = Round(1, AcesForMe)[0];
 		Commands.Run("call Main.BtnBlind_2");
+		Assert.True(Device.Until(() => FBHandler.Instance.lblPlayerChipes.text == "$ 4980"));
 		Commands.Run("call GUIManager.BtnDealer");
 		Commands.Run("call GUIManager.BtnPlusTips");
 		Commands.Run("call GUIManager.BtnPlusTips");
@@ -291,6 +303,7 @@ public class TableTests
 		Commands.Run("call GUIManager.BtnTipsSend");
 		Assert.Equal(4960, PlayerPrefs.GetInt("PlayerChipes"));
 		Assert.Equal("$ 4960", Device.Label("Tables/1/" + Alice));
+		Assert.True(Device.Until(() => ServerChips() == 4960));
 		Assert.True(Heard(bob, "TipsAmount", "20"));
 		Assert.Equal("1", (string)bob.Chats().First(c => c["TipsAmount"] != null)["LableNo"]);
 		Assert.True(Device.Until(() => !Device.Active("tipsScreen") && Device.Label("MainBG/lblTipsTotal") == "$20"));

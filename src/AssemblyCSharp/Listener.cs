@@ -94,8 +94,11 @@ namespace AssemblyCSharp
 		public void onCreateRoomDone(RoomEvent eventObj)
 		{
 			Log("onCreateRoomDone : "+eventObj.getResult());
-			WarpClient.GetInstance().JoinRoom(eventObj.getData().getId());
-			WarpClient.GetInstance().SetCustomUserData(appwarp.Instance.username,"0");
+			if(eventObj.getResult() == WarpResponseResultCode.SUCCESS)
+			{
+				WarpClient.GetInstance().JoinRoom(eventObj.getData().getId());
+				WarpClient.GetInstance().SetCustomUserData(appwarp.Instance.username,"0");
+			}
 			
 		}
 		public void onGetOnlineUsersDone(AllUsersEvent eventObj)

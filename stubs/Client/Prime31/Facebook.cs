@@ -1,6 +1,7 @@
-// Stand-in for Prime31's Facebook plugin (FacebookAndroid and Facebook.instance). Sign-in is not
-// rebuilt: the signed-in account is the JSON file named by the FB_ACCOUNT variable, read at each
-// request: {"id":"..","name":"..","first_name":"..","friends":[{"id":"..","name":".."},..]}
+// Stand-in for Prime31's Facebook plugin (FacebookAndroid, FacebookManager and Facebook.instance).
+// Sign-in is not rebuilt: a login opens the session a frame later, and the signed-in account is the
+// JSON file named by the FB_ACCOUNT variable, read at each request:
+// {"id":"..","name":"..","first_name":"..","friends":[{"id":"..","name":".."},..]}
 // (samples in stubs/accounts). Graph answers reach the game a frame later, as JSON text.
 using System;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ public static class FacebookAndroid
 	public static void loginWithReadPermissions(string[] permissions)
 	{
 		Debug.Log("[FacebookAndroid] login with read permissions " + string.Join(",", permissions) + " as " + Environment.GetEnvironmentVariable("FB_ACCOUNT"));
+		Engine.Post(FacebookManager.SessionOpened);
 	}
 
 	public static void showDialog(string dialogType, Dictionary<string, string> options)
@@ -29,6 +31,18 @@ public static class FacebookAndroid
 	public static void logout()
 	{
 		Debug.Log("[FacebookAndroid] logout");
+	}
+}
+
+// The plugin's events: the game hears here when a login has opened the session.
+public static class FacebookManager
+{
+	public static event Action sessionOpenedEvent;
+
+	internal static void SessionOpened()
+	{
+		if(sessionOpenedEvent != null)
+			sessionOpenedEvent();
 	}
 }
 

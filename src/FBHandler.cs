@@ -95,6 +95,7 @@ public class FBHandler : MonoBehaviour {
 	
 	void MeCallBack(string error, object result)
 	{
+			
 		if(error != null)
 		{
 			ICLoginScreen.SetActive(true);
@@ -214,6 +215,7 @@ public class FBHandler : MonoBehaviour {
 	
 	private void FriendCallBack(string error, object result)
 	{
+	
 		if(error != null)
 			return;
 		var json = SimpleJSON.JObject.Parse(result.ToString());
